@@ -145,7 +145,7 @@ public class FormBase : Form
 		graphics.SmoothingMode = SmoothingMode.HighQuality;
 		if (this.BackColor == Color.Transparent)
 		{
-			graphics.Clear(this.themeColors.method_21());
+			graphics.Clear(this.themeColors.FormBackColor);
 		}
 		if (this.BackgroundImage != null)
 		{
@@ -158,7 +158,7 @@ public class FormBase : Form
 			area.Height = this.headerHeight;
 			// The header gradient spans headerHeight pixels from the top, whatever the actual form
 			// height.
-			linearGradientBrush = new LinearGradientBrush(area, this.themeColors.method_23(), this.themeColors.method_25(), LinearGradientMode.Vertical);
+			linearGradientBrush = new LinearGradientBrush(area, this.themeColors.FormTitleUpColor, this.themeColors.FormTitleDownColor, LinearGradientMode.Vertical);
 		}
 		if (linearGradientBrush != null)
 		{
@@ -171,7 +171,7 @@ public class FormBase : Form
 			graphics.DrawImage(this.icon, new Rectangle(5, 3, 24, 24), new Rectangle(0, 0, this.icon.Width, this.icon.Height), GraphicsUnit.Pixel);
 			if (this.Text != null)
 			{
-				graphics.DrawString(this.Text, this.Font, new SolidBrush(this.themeColors.method_19()), new PointF(30f, 6f));
+				graphics.DrawString(this.Text, this.Font, new SolidBrush(this.themeColors.FormBorderColor), new PointF(30f, 6f));
 			}
 		}
 		else
@@ -187,9 +187,9 @@ public class FormBase : Form
 			// The footer is placed from the form height, not the client height; these only match
 			// because the form has no border.
 			area.Y = this.Height - this.footerHeight;
-			linearGradientBrush = new LinearGradientBrush(area, this.themeColors.method_23(), this.themeColors.method_25(), LinearGradientMode.BackwardDiagonal);
+			linearGradientBrush = new LinearGradientBrush(area, this.themeColors.FormTitleUpColor, this.themeColors.FormTitleDownColor, LinearGradientMode.BackwardDiagonal);
 			graphics.FillRectangle(linearGradientBrush, area);
-			graphics.DrawLine(new Pen(this.themeColors.method_19(), 0.5f), new Point(area.Left, area.Top), new Point(area.Right, area.Top));
+			graphics.DrawLine(new Pen(this.themeColors.FormBorderColor, 0.5f), new Point(area.Left, area.Top), new Point(area.Right, area.Top));
 		}
 		// Only the last brush is disposed here; when the footer is shown, that is the footer
 		// brush.
@@ -205,7 +205,7 @@ public class FormBase : Form
 		outline.Width--;
 		outline.Height--;
 		path = NativeMethods.smethod_1(outline, 3);
-		graphics.DrawPath(new Pen(this.themeColors.method_19(), 1.5f), path);
+		graphics.DrawPath(new Pen(this.themeColors.FormBorderColor, 1.5f), path);
 		path.Dispose();
 	}
 
@@ -239,16 +239,16 @@ public class FormBase : Form
 	{
 		get
 		{
-			return this.themeColors.method_0();
+			return this.themeColors.ColorScheme;
 		}
 		set
 		{
-			if (this.themeColors.method_0() != value)
+			if (this.themeColors.ColorScheme != value)
 			{
 				// The theme is written to the settings store first and then applied to this form's
 				// colors; setting the current theme again does nothing.
-				SettingsStore.smethod_0().method_1(value);
-				this.themeColors.method_1(value);
+				TSHelper.Properties.Settings.Default.Theme = value;
+				this.themeColors.ColorScheme = value;
 				this.Invalidate();
 			}
 		}
@@ -417,8 +417,8 @@ public class FormBase : Form
 		this.buttonsRect.Width -= 2;
 		this.buttonsRect.Height--;
 		this.buttonsRect.X++;
-		Pen pen = new Pen(this.themeColors.method_5(), 1f);
-		Pen pen2 = new Pen(this.themeColors.method_5(), 1f);
+		Pen pen = new Pen(this.themeColors.ControlBoxBorderColor, 1f);
+		Pen pen2 = new Pen(this.themeColors.ControlBoxBorderColor, 1f);
 		LinearGradientBrush linearGradientBrush = null;
 		index = 0;
 		int visibleIndex = -1;
@@ -443,14 +443,14 @@ public class FormBase : Form
 					fillRect = rectangle;
 					fillRect.Width -= 2;
 					fillRect.X++;
-					linearGradientBrush = new LinearGradientBrush(fillRect, this.themeColors.method_13(), this.themeColors.method_15(), LinearGradientMode.Vertical);
+					linearGradientBrush = new LinearGradientBrush(fillRect, this.themeColors.ControlBoxCloseUpColor, this.themeColors.ControlBoxCloseDownColor, LinearGradientMode.Vertical);
 				}
 				else
 				{
 					fillRect = rectangle;
 					fillRect.Width -= 2;
 					fillRect.X++;
-					linearGradientBrush = new LinearGradientBrush(fillRect, this.themeColors.method_9(), this.themeColors.method_11(), LinearGradientMode.Vertical);
+					linearGradientBrush = new LinearGradientBrush(fillRect, this.themeColors.ControlBoxUpColor, this.themeColors.ControlBoxDownColor, LinearGradientMode.Vertical);
 				}
 				this.buttonRects.Add(rectangle);
 				// Only the hovered button gets a fill. While pressed, non-close buttons swap their
@@ -461,11 +461,11 @@ public class FormBase : Form
 					{
 						if (index == 3)
 						{
-							linearGradientBrush = new LinearGradientBrush(fillRect, this.themeColors.method_13(), this.themeColors.method_15(), LinearGradientMode.Vertical);
+							linearGradientBrush = new LinearGradientBrush(fillRect, this.themeColors.ControlBoxCloseUpColor, this.themeColors.ControlBoxCloseDownColor, LinearGradientMode.Vertical);
 						}
 						else
 						{
-							linearGradientBrush = new LinearGradientBrush(fillRect, this.themeColors.method_11(), this.themeColors.method_9(), LinearGradientMode.Vertical);
+							linearGradientBrush = new LinearGradientBrush(fillRect, this.themeColors.ControlBoxDownColor, this.themeColors.ControlBoxUpColor, LinearGradientMode.Vertical);
 						}
 					}
 					graphics.FillRectangle(linearGradientBrush, fillRect);
@@ -475,11 +475,11 @@ public class FormBase : Form
 					graphics.DrawRectangle(pen2, new Rectangle(rectangle.Left + 6, rectangle.Top + 4, rectangle.Width - 13, rectangle.Height - 8));
 					graphics.DrawLine(pen2, rectangle.Left + 6, rectangle.Top + 5, rectangle.Right - 7, rectangle.Top + 5);
 					Point[] arrow = new Point[3];
-					pen2 = new Pen(this.themeColors.method_7(), 2f);
+					pen2 = new Pen(this.themeColors.ControlBoxForeColor, 2f);
 					arrow[0] = new Point(rectangle.Left + 8, rectangle.Top + 8);
 					arrow[1] = new Point(rectangle.Left + 11, rectangle.Top + 11);
 					arrow[2] = new Point(rectangle.Left + 14, rectangle.Top + 8);
-					graphics.FillPolygon(new SolidBrush(this.themeColors.method_7()), arrow);
+					graphics.FillPolygon(new SolidBrush(this.themeColors.ControlBoxForeColor), arrow);
 				}
 				if (index == 1)
 				{
@@ -489,21 +489,21 @@ public class FormBase : Form
 				{
 					if (!this.isMaximized)
 					{
-						pen2 = new Pen(this.themeColors.method_7(), 1f);
+						pen2 = new Pen(this.themeColors.ControlBoxForeColor, 1f);
 						graphics.DrawRectangle(pen2, new Rectangle(rectangle.Left + 6, rectangle.Top + 4, rectangle.Width - 13, rectangle.Height - 8));
 						graphics.DrawLine(pen2, rectangle.Left + 6, rectangle.Top + 5, rectangle.Right - 7, rectangle.Top + 5);
 					}
 					else
 					{
 						graphics.DrawRectangle(pen2, new Rectangle(rectangle.Left + 8, rectangle.Top + 6, rectangle.Width - 18, rectangle.Height - 12));
-						pen2 = new Pen(this.themeColors.method_7(), 1f);
+						pen2 = new Pen(this.themeColors.ControlBoxForeColor, 1f);
 						graphics.DrawLine(pen2, rectangle.Left + 10, rectangle.Top + 4, rectangle.Left + 15, rectangle.Top + 4);
 						graphics.DrawLine(pen2, rectangle.Left + 15, rectangle.Top + 4, rectangle.Left + 15, rectangle.Top + 9);
 					}
 				}
 				if (index == 3)
 				{
-					pen2 = new Pen(this.themeColors.method_7(), 2f);
+					pen2 = new Pen(this.themeColors.ControlBoxForeColor, 2f);
 					graphics.DrawLine(pen2, rectangle.Left + 13, rectangle.Top + 5, rectangle.Left + 19, rectangle.Top + 12);
 					graphics.DrawLine(pen2, rectangle.Left + 13, rectangle.Top + 12, rectangle.Left + 19, rectangle.Top + 5);
 				}

@@ -106,7 +106,7 @@ public class MediaPlayer : UserControl
     public int GetVolumePercent()
     {
         // The device scalar runs from 0 to 1, so 0.5 reads as 50.
-        return Convert.ToInt32(this.audioDevice.StatusService().GetMasterVolumeScalar() * 100f);
+        return Convert.ToInt32(this.audioDevice.StatusService.GetMasterVolumeScalar() * 100f);
     }
 
     [SpecialName]
@@ -121,14 +121,14 @@ public class MediaPlayer : UserControl
         // Clamps to 0–100 before scaling: -5 becomes 0.0, 150 becomes 1.0, and 40 becomes 0.4.
         if (percent < 0)
         {
-            this.audioDevice.StatusService().SetMasterVolumeScalar(0.0f);
+            this.audioDevice.StatusService.SetMasterVolumeScalar(0.0f);
         }
         else
         {
             if (percent > 100)
-                this.audioDevice.StatusService().SetMasterVolumeScalar(1f);
+                this.audioDevice.StatusService.SetMasterVolumeScalar(1f);
             else
-                this.audioDevice.StatusService().SetMasterVolumeScalar((float)percent / 100f);
+                this.audioDevice.StatusService.SetMasterVolumeScalar((float)percent / 100f);
         }
     }
 

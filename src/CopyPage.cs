@@ -33,7 +33,9 @@ public class CopyPage : UserControl
 
 	public CopyPage()
 	{
-		this.BackColor = Color.White;
+		// The form's 新宋体 may be missing; buttons draw their captions only in a font that holds them.
+		this.Font = Control.DefaultFont;
+		this.ForeColor = SystemColors.ControlText;
 		this.txt_Target.Text = this.settings.GetDownloadPath();
 		this.num_Concurrency.Value = this.settings.GetConcurrency();
 		this.num_Retries.Value = this.settings.GetRetries();

@@ -733,5 +733,6 @@ public class FormBase : Form
 		this.FormBorderStyle = FormBorderStyle.None;
 		this.Margin = new Padding(3, 4, 3, 4);
 		this.Name = "FormBase";
+		this.ResumeLayout(false);
 	}
 }

@@ -294,7 +294,6 @@ public class MediaPlayer : UserControl
             this.全屏ToolStripMenuItem.Tag = (object)6;
             this.mouseMoveTimer.Stop();
             this.controlsHideTimer.Stop();
-            this.progressTimer.Stop();
             NativeMethods.ShowCursor(true);
         }
         if (!this.isPlaying)

@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+public class PlayerTests
+{
+    private static readonly string Clip = "file:///" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "clip.mp4");
+
+    private static Form Show(MediaPlayer player)
+    {
+        Form form = new Form();
+        player.Dock = DockStyle.Fill;
+        form.Controls.Add(player);
+        form.Show();
+        return form;
+    }
+
+    [Fact]
+    public void OpenMediaPlaysAndShowsTheLengthThenStopResets()
+    {
+        MediaPlayer player = new MediaPlayer();
+        using (Show(player))
+        {
+            player.OpenMedia(Clip);
+            VlcPlayer vlc = TestSupport.Field<VlcPlayer>(player, "vlcPlayer");
+            Assert.True(vlc.IsPlaying());
+            Label length = TestSupport.Field<Label>(player, "lab_Length");
+            Assert.True(TestSupport.WaitFor(() => length.Text == "00:00:04"), length.Text);
+            MediaControlBar bar = TestSupport.Field<MediaControlBar>(player, "playControl1");
+            Assert.True(bar.GetButtonsEnabled());
+
+            player.StopMedia();
+            Assert.Equal("00:00:00", length.Text);
+            Assert.Equal("00:00:00", TestSupport.Field<Label>(player, "lab_Time").Text);
+            Assert.False(bar.GetButtonsEnabled());
+            Assert.False(vlc.HasMediaPlayer());
+        }
+    }
+
+    [Fact]
+    public void PauseThenResume()
+    {
+        MediaPlayer player = new MediaPlayer();
+        using (Show(player))
+        {
+            player.OpenMedia(Clip);
+            VlcPlayer vlc = TestSupport.Field<VlcPlayer>(player, "vlcPlayer");
+            player.PauseMedia();
+            Assert.True(TestSupport.WaitFor(() => vlc.GetState() == 4), "paused");
+            player.ResumeMedia();
+            Assert.True(TestSupport.WaitFor(() => vlc.IsPlaying()), "playing");
+            player.StopMedia();
+        }
+    }
+
+    [Fact]
+    public void PlayingAMissingFileFails()
+    {
+        VlcPlayer vlc = new VlcPlayer();
+        Assert.False(vlc.Play(Clip.Replace("clip", "missing")));
+        vlc.ReleaseMediaPlayer();
+    }
+
+    [Fact]
+    public void ClickOnTheSliderScrollsToThePointer()
+    {
+        using (SliderControl slider = new SliderControl())
+        {
+            slider.Size = new System.Drawing.Size(110, 10);
+            int scrolled = -1;
+            slider.AddScroll((sender, e) => scrolled = e.NewValue);
+            // The thumb is 10 wide, so the track runs over 100 pixels from x 5.
+            TestSupport.Call(slider, "OnMouseDown", TestSupport.Mouse(MouseButtons.Left, 55, 5));
+            Assert.Equal(50, scrolled);
+            Assert.Equal(50, slider.GetValue());
+            TestSupport.Call(slider, "OnMouseMove", TestSupport.Mouse(MouseButtons.Left, 500, 5));
+            Assert.Equal(100, scrolled);
+        }
+    }
+}

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
 using Xunit;
 
 public class PlayerTests
@@ -50,6 +51,22 @@ public class PlayerTests
             Assert.True(TestSupport.WaitFor(() => vlc.GetState() == 4), "paused");
             player.ResumeMedia();
             Assert.True(TestSupport.WaitFor(() => vlc.IsPlaying()), "playing");
+            player.StopMedia();
+        }
+    }
+
+    [Fact]
+    public void FullScreenAndBackKeepsTheProgressGoing()
+    {
+        MediaPlayer player = new MediaPlayer();
+        using (Form form = Show(player))
+        {
+            player.OpenMedia(Clip);
+            player.SetFullScreen(true);
+            Assert.NotSame(form, player.Parent);
+            player.SetFullScreen(false);
+            Assert.Same(form, player.Parent);
+            Assert.True(TestSupport.Field<Timer>(player, "progressTimer").Enabled);
             player.StopMedia();
         }
     }

@@ -17,6 +17,7 @@ public class ProgramTests
         using (MainForm form = new MainForm(new string[0]))
         {
             form.Show();
+            Assert.Equal(form.DisplayRectangle, TestSupport.Field<MediaPlayer>(form, "mediaPlayer").Bounds);
             MenuButton menu = TestSupport.Field<MenuButton>(form, "menuButton");
             // 复制 is the second of two 120 pixel cells.
             TestSupport.Call(menu, "OnMouseMove", TestSupport.Mouse(MouseButtons.None, 180, 25));

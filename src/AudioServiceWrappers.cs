@@ -52,7 +52,7 @@ public class DeviceListWrapper
     {
       PropertyKey stored;
       Marshal.ThrowExceptionForHR(this.store.GetAt(i, out stored));
-      if (stored.fmtid == key.fmtid && stored.pid == key.pid)
+      if (stored.Equals(key))
         return true;
     }
     return false;

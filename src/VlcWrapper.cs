@@ -63,7 +63,7 @@ internal static class VlcWrapper
 		for (int waited = 0; waited < 5000; waited += 20)
 		{
 			int state = VlcWrapper.LibVlc.libvlc_media_player_get_state(player);
-			if (state != 0 && state != 1 && state != 2)
+			if (state > 2)
 			{
 				break;
 			}

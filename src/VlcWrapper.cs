@@ -49,6 +49,11 @@ internal static class VlcWrapper
 	/// </summary>
 	public static bool smethod_4(IntPtr instance, IntPtr player, string location)
 	{
+		// libvlc_media_new_location takes a URL only: a location without a scheme leaves the player opening, and the next stop crashes libVLC.
+		if (!location.Contains("://"))
+		{
+			return false;
+		}
 		IntPtr media = VlcWrapper.LibVlc.libvlc_media_new_location(instance, location);
 		if (media == IntPtr.Zero)
 		{

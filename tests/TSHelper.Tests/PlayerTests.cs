@@ -76,6 +76,8 @@ public class PlayerTests
     {
         VlcPlayer vlc = new VlcPlayer();
         Assert.False(vlc.Play(Clip.Replace("clip", "missing")));
+        Assert.False(vlc.Play(""));
+        Assert.True(vlc.Play(Clip));
         vlc.ReleaseMediaPlayer();
     }
 

@@ -29,6 +29,7 @@ public static class CryptoHelper
       rng.GetBytes(data);
       str += chars.Substring((int) (BitConverter.ToUInt32(data, 0) % (uint) chars.Length), 1);
     }
+    rng.Dispose();
     return str;
   }
 
@@ -49,7 +50,7 @@ public static class CryptoHelper
       length = keyBytes.Length;
     Array.Copy(bytes, keyBytes, length);
     rijndaelManaged.Key = keyBytes;
-    rijndaelManaged.IV = new byte[16];
+    rijndaelManaged.IV = Encoding.UTF8.GetBytes(iv);
     return rijndaelManaged.CreateEncryptor().TransformFinalBlock(data, 0, data.Length);
   }
 
@@ -69,7 +70,7 @@ public static class CryptoHelper
       length = keyBytes.Length;
     Array.Copy(key, keyBytes, length);
     rijndaelManaged.Key = keyBytes;
-    rijndaelManaged.IV = new byte[16];
+    rijndaelManaged.IV = Encoding.UTF8.GetBytes(iv);
     return rijndaelManaged.CreateEncryptor().TransformFinalBlock(data, 0, data.Length);
   }
 
@@ -111,8 +112,7 @@ public static class CryptoHelper
       length = keyBytes.Length;
     Array.Copy(key, keyBytes, length);
     rijndaelManaged.Key = keyBytes;
-    byte[] zeroIv = new byte[16];
-    byte[] ivBytes = zeroIv;
+    byte[] ivBytes = Encoding.UTF8.GetBytes(iv);
     rijndaelManaged.IV = ivBytes;
     return rijndaelManaged.CreateDecryptor().TransformFinalBlock(data, 0, data.Length);
   }

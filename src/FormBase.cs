@@ -171,14 +171,20 @@ public class FormBase : Form
 			graphics.DrawImage(this.icon, new Rectangle(5, 3, 24, 24), new Rectangle(0, 0, this.icon.Width, this.icon.Height), GraphicsUnit.Pixel);
 			if (this.Text != null)
 			{
-				graphics.DrawString(this.Text, this.Font, new SolidBrush(this.themeColors.FormBorderColor), new PointF(30f, 6f));
+				using (SolidBrush brush = new SolidBrush(this.themeColors.FormBorderColor))
+				{
+					graphics.DrawString(this.Text, this.Font, brush, new PointF(30f, 6f));
+				}
 			}
 		}
 		else
 		{
 			if (this.Text != null)
 			{
-				graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), new PointF(5f, 6f));
+				using (SolidBrush brush = new SolidBrush(this.ForeColor))
+				{
+					graphics.DrawString(this.Text, this.Font, brush, new PointF(5f, 6f));
+				}
 			}
 		}
 		if (this.showFooter)
@@ -187,12 +193,19 @@ public class FormBase : Form
 			// The footer is placed from the form height, not the client height; these only match
 			// because the form has no border.
 			area.Y = this.Height - this.footerHeight;
+			if (linearGradientBrush != null)
+			{
+				linearGradientBrush.Dispose();
+			}
 			linearGradientBrush = new LinearGradientBrush(area, this.themeColors.FormTitleUpColor, this.themeColors.FormTitleDownColor, LinearGradientMode.BackwardDiagonal);
 			graphics.FillRectangle(linearGradientBrush, area);
-			graphics.DrawLine(new Pen(this.themeColors.FormBorderColor, 0.5f), new Point(area.Left, area.Top), new Point(area.Right, area.Top));
+			using (Pen pen = new Pen(this.themeColors.FormBorderColor, 0.5f))
+			{
+				graphics.DrawLine(pen, new Point(area.Left, area.Top), new Point(area.Right, area.Top));
+			}
 		}
-		// Only the last brush is disposed here; when the footer is shown, that is the footer
-		// brush.
+		// The header brush is disposed above when the footer replaces it, so this disposes the
+		// last one.
 		if (linearGradientBrush != null)
 		{
 			linearGradientBrush.Dispose();
@@ -201,11 +214,20 @@ public class FormBase : Form
 		GraphicsPath path = NativeMethods.smethod_1(outline, 3);
 		// The region clips the window to rounded corners of radius 3. The outline is then drawn
 		// one pixel smaller so its right and bottom edges stay inside that region.
+		Region region = base.Region;
 		base.Region = new Region(path);
+		if (region != null)
+		{
+			region.Dispose();
+		}
+		path.Dispose();
 		outline.Width--;
 		outline.Height--;
 		path = NativeMethods.smethod_1(outline, 3);
-		graphics.DrawPath(new Pen(this.themeColors.FormBorderColor, 1.5f), path);
+		using (Pen pen = new Pen(this.themeColors.FormBorderColor, 1.5f))
+		{
+			graphics.DrawPath(pen, path);
+		}
 		path.Dispose();
 	}
 
@@ -459,6 +481,7 @@ public class FormBase : Form
 				{
 					if (this.isMouseDown)
 					{
+						linearGradientBrush.Dispose();
 						if (index == 3)
 						{
 							linearGradientBrush = new LinearGradientBrush(fillRect, this.themeColors.ControlBoxCloseUpColor, this.themeColors.ControlBoxCloseDownColor, LinearGradientMode.Vertical);
@@ -475,11 +498,15 @@ public class FormBase : Form
 					graphics.DrawRectangle(pen2, new Rectangle(rectangle.Left + 6, rectangle.Top + 4, rectangle.Width - 13, rectangle.Height - 8));
 					graphics.DrawLine(pen2, rectangle.Left + 6, rectangle.Top + 5, rectangle.Right - 7, rectangle.Top + 5);
 					Point[] arrow = new Point[3];
+					pen2.Dispose();
 					pen2 = new Pen(this.themeColors.ControlBoxForeColor, 2f);
 					arrow[0] = new Point(rectangle.Left + 8, rectangle.Top + 8);
 					arrow[1] = new Point(rectangle.Left + 11, rectangle.Top + 11);
 					arrow[2] = new Point(rectangle.Left + 14, rectangle.Top + 8);
-					graphics.FillPolygon(new SolidBrush(this.themeColors.ControlBoxForeColor), arrow);
+					using (SolidBrush brush = new SolidBrush(this.themeColors.ControlBoxForeColor))
+					{
+						graphics.FillPolygon(brush, arrow);
+					}
 				}
 				if (index == 1)
 				{
@@ -489,6 +516,7 @@ public class FormBase : Form
 				{
 					if (!this.isMaximized)
 					{
+						pen2.Dispose();
 						pen2 = new Pen(this.themeColors.ControlBoxForeColor, 1f);
 						graphics.DrawRectangle(pen2, new Rectangle(rectangle.Left + 6, rectangle.Top + 4, rectangle.Width - 13, rectangle.Height - 8));
 						graphics.DrawLine(pen2, rectangle.Left + 6, rectangle.Top + 5, rectangle.Right - 7, rectangle.Top + 5);
@@ -496,6 +524,7 @@ public class FormBase : Form
 					else
 					{
 						graphics.DrawRectangle(pen2, new Rectangle(rectangle.Left + 8, rectangle.Top + 6, rectangle.Width - 18, rectangle.Height - 12));
+						pen2.Dispose();
 						pen2 = new Pen(this.themeColors.ControlBoxForeColor, 1f);
 						graphics.DrawLine(pen2, rectangle.Left + 10, rectangle.Top + 4, rectangle.Left + 15, rectangle.Top + 4);
 						graphics.DrawLine(pen2, rectangle.Left + 15, rectangle.Top + 4, rectangle.Left + 15, rectangle.Top + 9);
@@ -503,14 +532,15 @@ public class FormBase : Form
 				}
 				if (index == 3)
 				{
+					pen2.Dispose();
 					pen2 = new Pen(this.themeColors.ControlBoxForeColor, 2f);
 					graphics.DrawLine(pen2, rectangle.Left + 13, rectangle.Top + 5, rectangle.Left + 19, rectangle.Top + 12);
 					graphics.DrawLine(pen2, rectangle.Left + 13, rectangle.Top + 12, rectangle.Left + 19, rectangle.Top + 5);
 				}
+				linearGradientBrush.Dispose();
 			}
 			index++;
 		}
-		linearGradientBrush.Dispose();
 		pen.Dispose();
 		pen2.Dispose();
 	}
@@ -547,9 +577,11 @@ public class FormBase : Form
 
 	protected override void OnMouseMove(MouseEventArgs e)
 	{
+		// The resize bands below set a sizing cursor again; everywhere else the default one shows.
+		this.Cursor = Cursors.Default;
 		// buttonsRect comes from the last paint, so hit-testing follows the layout that was last
-		// drawn.
-		if (NativeMethods.smethod_2(e.Location, this.buttonsRect))
+		// drawn. Hidden buttons are not hit.
+		if (this.showButtons && NativeMethods.smethod_2(e.Location, this.buttonsRect))
 		{
 			this.isMouseOverButtons = true;
 			int index = 0;
@@ -646,12 +678,6 @@ public class FormBase : Form
 						}
 					}
 				}
-				else
-				{
-					// The cursor is reset only when resizing is off. Otherwise a sizing cursor set
-					// on an edge can stay after the pointer leaves it.
-					this.Cursor = Cursors.Default;
-				}
 			}
 		}
 		base.OnMouseMove(e);
@@ -719,6 +745,10 @@ public class FormBase : Form
 		if (disposing && this.components != null)
 		{
 			this.components.Dispose();
+		}
+		if (disposing)
+		{
+			this.toolTip.Dispose();
 		}
 		base.Dispose(disposing);
 	}

@@ -60,8 +60,6 @@ public class MainForm : FormBase
 
 	private void menuButton_Click(object sender, EventArgs e)
 	{
-		// The menu selects the cell under the pointer while it paints.
-		this.menuButton.Update();
 		this.mediaPlayer.Visible = this.menuButton.GetSelectedIndex() == 0;
 		this.copyPage.Visible = this.menuButton.GetSelectedIndex() == 1;
 	}

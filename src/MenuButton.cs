@@ -5,8 +5,8 @@ using System.ComponentModel;
 
 
 /// <summary>
-/// A horizontal bar of equal-width cells, one per MenuEntry. A click selects the cell under the
-/// pointer during the next paint.
+/// A horizontal bar of equal-width cells, one per MenuEntry. A press selects the cell under the
+/// pointer.
 /// </summary>
 [DefaultEvent("Click"), DefaultProperty("MenuItems")]
 public class MenuButton : UserControl
@@ -105,8 +105,13 @@ public class MenuButton : UserControl
 
 	protected override void OnMouseDown(MouseEventArgs e)
 	{
-		// Only sets a flag. OnPaint consumes it and selects the cell that contains the pointer.
-		this.isPressed = true;
+		// Selects the cell under the pointer at once, so that Click handlers read the new selection.
+		// Pixels left over by the division belong to the last cell.
+		if (this.GetMenuItems() != null && this.GetMenuItems().Length > 0)
+		{
+			int cellWidth = Math.Max(1, base.ClientRectangle.Width / this.GetMenuItems().Length);
+			this.selectedIndex = Math.Min(e.X / cellWidth, this.GetMenuItems().Length - 1);
+		}
 		base.Invalidate();
 		base.OnMouseDown(e);
 	}
@@ -139,19 +144,19 @@ public class MenuButton : UserControl
 	{
 		Rectangle clientRectangle = base.ClientRectangle;
 		// Nothing is drawn while the height is 0 or no items are set.
-		if (clientRectangle.Height != 0 && this.GetMenuItems() != null)
+		if (clientRectangle.Height != 0 && this.GetMenuItems() != null && this.GetMenuItems().Length > 0)
 		{
             Rectangle rectangle = this.ClientRectangle;
             // Cell width is integer division, e.g. width 351 with 4 items gives 87 per cell and a
-            // remainder of 3.
+            // remainder of 3 that no cell covers.
             int num = rectangle.Width / this.GetMenuItems().Length;
-			// Trims the remainder so the cells tile exactly, e.g. 351 becomes 348. This resizes
-			// the control from inside paint, which triggers another redraw.
-			this.Width -= this.ClientRectangle.Width % this.GetMenuItems().Length;
 			Graphics graphics = e.Graphics;
 			graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 			StringFormat stringFormat = new StringFormat();
 			stringFormat.LineAlignment = StringAlignment.Center;
+			SolidBrush highlightBrush = new SolidBrush(this.highlightColor);
+			SolidBrush backBrush = new SolidBrush(this.BackColor);
+			SolidBrush textBrush = new SolidBrush(this.ForeColor);
 			for (int i = 0; i < this.GetMenuItems().Length; i++)
 			{
                 Rectangle rectangle2 = new Rectangle(i * num, 0, num, this.ClientRectangle.Height);
@@ -164,17 +169,17 @@ public class MenuButton : UserControl
 						this.isPressed = false;
 						this.selectedIndex = i;
 					}
-					graphics.FillRectangle(new SolidBrush(this.highlightColor), rectangle2);
+					graphics.FillRectangle(highlightBrush, rectangle2);
 				}
 				else
 				{
-					graphics.FillRectangle(new SolidBrush(this.BackColor), rectangle2);
+					graphics.FillRectangle(backBrush, rectangle2);
 				}
 				// The selected cell always gets the highlight colour, whether or not it is
 				// hovered.
 				if (i == this.GetSelectedIndex())
 				{
-					graphics.FillRectangle(new SolidBrush(this.highlightColor), rectangle2);
+					graphics.FillRectangle(highlightBrush, rectangle2);
 				}
 				if (this.GetMenuItems()[i].method_2() != null)
 				{
@@ -189,10 +194,13 @@ public class MenuButton : UserControl
 				if (this.GetMenuItems()[i].method_0() != "")
 				{
 					// Text starts 30px into the cell and is centred vertically.
-					graphics.DrawString(this.GetMenuItems()[i].method_0(), this.Font, new SolidBrush(this.ForeColor), new Rectangle(30 + i * num, 0, num - 30, this.ClientRectangle.Height), stringFormat);
+					graphics.DrawString(this.GetMenuItems()[i].method_0(), this.Font, textBrush, new Rectangle(30 + i * num, 0, num - 30, this.ClientRectangle.Height), stringFormat);
 				}
 			}
 			stringFormat.Dispose();
+			highlightBrush.Dispose();
+			backBrush.Dispose();
+			textBrush.Dispose();
 			base.OnPaint(e);
 			return;
 		}

@@ -30,6 +30,13 @@ public class ProgramTests
             Assert.Equal(new[] { "Default", "Blue", "Green", "Dark", "Gray", "批量下载" }, items);
             form.ContextMenuStrip.Items[2].PerformClick();
             Assert.Equal(ThemeStyle.Green, form.Theme);
+
+            // A paint keeps a width that the cells do not divide, and draws nothing without items.
+            menu.Width = 241;
+            TestSupport.Paint(menu);
+            Assert.Equal(241, menu.Width);
+            menu.SetMenuItems(new MenuEntry[0]);
+            TestSupport.Paint(menu);
         }
     }
 
@@ -75,6 +82,10 @@ public class ProgramTests
         Assert.Equal(data, CryptoHelper.DecryptAesWithByteKey(CryptoHelper.EncryptAesWithByteKey(data, key), key));
         byte[] spaces = Encoding.UTF8.GetBytes("                ");
         Assert.Equal(data, CryptoHelper.DecryptAesWithTextKey(Encrypt(CipherMode.CBC, key, spaces, data), "0123456789abcdef"));
+        Assert.Equal(data, CryptoHelper.DecryptAesWithTextKey(CryptoHelper.EncryptAesWithTextKey(data, "0123456789abcdef"), "0123456789abcdef"));
+        // The byte-key pair uses the iv it is given.
+        Assert.Equal(Encrypt(CipherMode.CBC, key, iv, data), CryptoHelper.EncryptAesWithByteKey(data, key, "fedcba9876543210"));
+        Assert.Equal(data, CryptoHelper.DecryptAesWithByteKey(Encrypt(CipherMode.CBC, key, iv, data), key, "fedcba9876543210"));
         Assert.Equal(data, CryptoHelper.DecryptAesWithByteKeyAndIv(Encrypt(CipherMode.CBC, key, iv, data), key, iv));
         Assert.Equal(data, CryptoHelper.DecryptAesEcb(Encrypt(CipherMode.ECB, key, iv, data), key));
     }

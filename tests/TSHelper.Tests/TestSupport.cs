@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -38,6 +39,16 @@ internal static class TestSupport
             }
         }
         throw new MissingMethodException(target.GetType().Name, name);
+    }
+
+    /// <summary>
+    /// Paints control once on a bitmap, as a paint message would.
+    /// </summary>
+    public static void Paint(Control control)
+    {
+        using (Bitmap canvas = new Bitmap(control.Width, control.Height))
+        using (Graphics graphics = Graphics.FromImage(canvas))
+            Call(control, "OnPaint", new PaintEventArgs(graphics, control.ClientRectangle));
     }
 
     public static MouseEventArgs Mouse(MouseButtons button, int x, int y)

@@ -25,15 +25,17 @@ public class WindowTests
     }
 
     [Fact]
-    public void MaximiseButtonMaximisesAndRestoresWithItsTooltip()
+    public void EdgeCursorAndMaximiseButtonWithItsTooltip()
     {
         using (FormBase form = new FormBase())
-        using (Bitmap canvas = new Bitmap(form.Width, form.Height))
-        using (Graphics graphics = Graphics.FromImage(canvas))
         {
             // The buttons are laid out by a paint: on the 555 pixel client, maximise is the third, from x 496.
-            TestSupport.Call(form, "OnPaint", new PaintEventArgs(graphics, form.ClientRectangle));
+            TestSupport.Paint(form);
             ToolTip toolTip = TestSupport.Field<ToolTip>(form, "toolTip");
+            TestSupport.Call(form, "OnMouseMove", TestSupport.Mouse(MouseButtons.None, 2, 150));
+            Assert.Equal(Cursors.SizeWE, form.Cursor);
+            TestSupport.Call(form, "OnMouseMove", TestSupport.Mouse(MouseButtons.None, 300, 150));
+            Assert.Equal(Cursors.Default, form.Cursor);
 
             TestSupport.Call(form, "OnMouseMove", TestSupport.Mouse(MouseButtons.None, 505, 8));
             Assert.Equal("最大化", toolTip.GetToolTip(form));
@@ -47,6 +49,12 @@ public class WindowTests
             TestSupport.Call(form, "OnMouseUp", TestSupport.Mouse(MouseButtons.Left, 505, 8));
             Assert.Equal(FormWindowState.Normal, form.WindowState);
             Assert.False(form.IsMaximized);
+
+            // Hidden buttons take no clicks.
+            form.ShowButtons = false;
+            TestSupport.Call(form, "OnMouseMove", TestSupport.Mouse(MouseButtons.None, 505, 8));
+            TestSupport.Call(form, "OnMouseUp", TestSupport.Mouse(MouseButtons.Left, 505, 8));
+            Assert.Equal(FormWindowState.Normal, form.WindowState);
         }
     }
 

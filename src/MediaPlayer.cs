@@ -171,7 +171,7 @@ public class MediaPlayer : UserControl
 
     public void ResumeMedia()
     {
-        this.vlcPlayer.Stop();
+        this.vlcPlayer.Resume();
         this.playState = MediaPlayer.PlayState.Playing;
     }
 
@@ -296,9 +296,6 @@ public class MediaPlayer : UserControl
             this.controlsHideTimer.Stop();
             NativeMethods.ShowCursor(true);
         }
-        if (!this.isPlaying)
-            return;
-        this.vlcPlayer.Stop();
     }
 
     private void ToggleFullScreen(object sender, MouseEventArgs e)
@@ -349,11 +346,15 @@ public class MediaPlayer : UserControl
 
     private void HideCursorAfter(int seconds)
     {
-        // Pending messages are processed before the sleep so the layout changes just made are
-        // painted first.
-        Application.DoEvents();
-        Thread.Sleep(seconds * 1000);
-        NativeMethods.ShowCursor(false);
+        // A one-shot timer, so the window keeps painting and taking input while it waits.
+        Timer timer = new Timer();
+        timer.Interval = seconds * 1000;
+        timer.Tick += (sender, e) =>
+        {
+            timer.Dispose();
+            NativeMethods.ShowCursor(false);
+        };
+        timer.Start();
     }
 
     private void progressTimer_Tick(object sender, EventArgs e)
@@ -508,7 +509,7 @@ public class MediaPlayer : UserControl
         else
         {
             if (this.playerState == 3)
-                this.vlcPlayer.SetVolume(100);
+                this.vlcPlayer.SetVolume(this.progressBar2.GetValue());
             if (this.静音ToolStripMenuItem.Checked)
                 this.静音ToolStripMenuItem.Checked = false;
             if (!this.checkBox1.Checked) return;

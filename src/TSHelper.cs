@@ -74,11 +74,11 @@ public struct PropertyVariant
         switch (num)
         {
             case VarEnum.VT_BLOB: return ReadBlob();
-            case VarEnum.VT_I1: return byteValue;
+            case VarEnum.VT_I1: return sbyteValue;
             case VarEnum.VT_I8: return longValue;
             // A zero pointer gives null rather than an exception.
             case VarEnum.VT_LPWSTR: return Marshal.PtrToStringUni(pointerValue);
-            case VarEnum.VT_INT: return shortValue;
+            case VarEnum.VT_INT: return intValue;
             case VarEnum.VT_I2: return shortValue;
             case VarEnum.VT_I4: return intValue;
             case VarEnum.VT_UI4: return uintValue;
@@ -217,6 +217,7 @@ public class MediaControlBar : Control
     private void InitializeComponent()
     {
         this.components = new Container();
+        this.components.Add(this.toolTip);
     }
 
     public void AddButtonClick(MediaControlBar.ButtonClickHandler handler)
@@ -552,21 +553,21 @@ public class MediaControlBar : Control
         {
             // Open raises even while buttons are disabled; every other button is gated by
             // buttonsEnabled below.
-            this.buttonClick(this, new MediaControlBar.ButtonClickEventArgs(0));
+            this.buttonClick?.Invoke(this, new MediaControlBar.ButtonClickEventArgs(0));
         }
         if (this.buttonsEnabled)
         {
             if (IsInside(location, this.stopRect))
             {
-                this.buttonClick(this, new MediaControlBar.ButtonClickEventArgs(1));
+                this.buttonClick?.Invoke(this, new MediaControlBar.ButtonClickEventArgs(1));
             }
             if (IsInside(location, this.backRect))
             {
-                this.buttonClick(this, new MediaControlBar.ButtonClickEventArgs(2));
+                this.buttonClick?.Invoke(this, new MediaControlBar.ButtonClickEventArgs(2));
             }
             if (IsInside(location, this.forwardRect))
             {
-                this.buttonClick(this, new MediaControlBar.ButtonClickEventArgs(4));
+                this.buttonClick?.Invoke(this, new MediaControlBar.ButtonClickEventArgs(4));
             }
             if (IsInside(location, this.playRect))
             {
@@ -577,19 +578,19 @@ public class MediaControlBar : Control
                 if (this.playing)
                 {
                     this.captions[3] = "暂停";
-                    this.buttonClick(this, new MediaControlBar.ButtonClickEventArgs(5));
+                    this.buttonClick?.Invoke(this, new MediaControlBar.ButtonClickEventArgs(5));
                 }
                 else
                 {
                     this.captions[3] = "播放";
-                    this.buttonClick(this, new MediaControlBar.ButtonClickEventArgs(3));
+                    this.buttonClick?.Invoke(this, new MediaControlBar.ButtonClickEventArgs(3));
                 }
             }
             if (IsInside(location, this.fullscreenRect))
             {
                 // 6 asks to enter fullscreen and 7 to leave it. The bar does not change fullscreen
                 // itself; the host reports the result through SetFullscreen.
-                this.buttonClick(this, new MediaControlBar.ButtonClickEventArgs(this.fullscreen ? 7 : 6));
+                this.buttonClick?.Invoke(this, new MediaControlBar.ButtonClickEventArgs(this.fullscreen ? 7 : 6));
             }
         }
         this.Invalidate();
@@ -638,18 +639,21 @@ internal class FileAssociationRegistrar
     {
         try
         {
-            RegistryKey key = Registry.ClassesRoot.CreateSubKey(extension);
-            // The extension key's default value is set to the extension itself and also names the
-            // class whose shell\open\command is written below.
-            key.SetValue("", extension);
-            key.SetValue("ContentType", "video/*");
-            key = key.CreateSubKey("shell\\open\\command");
-            // Both the executable path and %1 are quoted so paths with spaces stay one argument
-            // each.
-            key.SetValue("", "\"" + AppDomain.CurrentDomain.BaseDirectory + "TS助手.exe\" \"%1\"");
-            // Only the last subkey is closed here. Any exception, such as missing write access to
-            // HKEY_CLASSES_ROOT, is ignored and the constructor returns normally.
-            key.Close();
+            // Both keys are closed, also when a write fails. Any exception, such as missing write
+            // access to HKEY_CLASSES_ROOT, is ignored and the constructor returns normally.
+            using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(extension))
+            {
+                // The extension key's default value is set to the extension itself and also names
+                // the class whose shell\open\command is written below.
+                key.SetValue("", extension);
+                key.SetValue("ContentType", "video/*");
+                using (RegistryKey command = key.CreateSubKey("shell\\open\\command"))
+                {
+                    // Both the executable path and %1 are quoted so paths with spaces stay one
+                    // argument each.
+                    command.SetValue("", "\"" + AppDomain.CurrentDomain.BaseDirectory + "TS助手.exe\" \"%1\"");
+                }
+            }
         }
         catch (Exception)
         {

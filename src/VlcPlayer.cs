@@ -59,7 +59,7 @@ internal class VlcPlayer
 		this.ReleaseMediaPlayer();
 	}
 
-	public void Stop()
+	public void Resume()
 	{
 		VlcWrapper.smethod_14(this.mediaPlayer);
 	}

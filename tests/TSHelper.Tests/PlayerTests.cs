@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using Timer = System.Windows.Forms.Timer;
@@ -30,6 +31,12 @@ public class PlayerTests
             Assert.True(TestSupport.WaitFor(() => length.Text == "00:00:04"), length.Text);
             MediaControlBar bar = TestSupport.Field<MediaControlBar>(player, "playControl1");
             Assert.True(bar.GetButtonsEnabled());
+            // Unmuting goes back to the volume slider's level.
+            CheckBox mute = TestSupport.Field<CheckBox>(player, "checkBox1");
+            mute.Checked = true;
+            Assert.Equal(0, vlc.GetVolume(0));
+            mute.Checked = false;
+            Assert.Equal(70, vlc.GetVolume(0));
 
             player.StopMedia();
             Assert.Equal("00:00:00", length.Text);
@@ -62,11 +69,19 @@ public class PlayerTests
         using (Form form = Show(player))
         {
             player.OpenMedia(Clip);
+            VlcPlayer vlc = TestSupport.Field<VlcPlayer>(player, "vlcPlayer");
+            player.PauseMedia();
+            Assert.True(TestSupport.WaitFor(() => vlc.GetState() == 4), "paused");
+            Stopwatch watch = Stopwatch.StartNew();
             player.SetFullScreen(true);
+            // The cursor is hidden later, without holding up the window.
+            Assert.True(watch.ElapsedMilliseconds < 2000, watch.ElapsedMilliseconds.ToString());
             Assert.NotSame(form, player.Parent);
             player.SetFullScreen(false);
             Assert.Same(form, player.Parent);
             Assert.True(TestSupport.Field<Timer>(player, "progressTimer").Enabled);
+            // Full screen leaves the engine as it was.
+            Assert.False(TestSupport.WaitFor(() => vlc.GetState() != 4, 1000), "still paused");
             player.StopMedia();
         }
     }
@@ -79,6 +94,17 @@ public class PlayerTests
         Assert.False(vlc.Play(""));
         Assert.True(vlc.Play(Clip));
         vlc.ReleaseMediaPlayer();
+    }
+
+    [Fact]
+    public void ControlBarTakesAClickBeforeAnyHandlerIsAdded()
+    {
+        using (MediaControlBar bar = new MediaControlBar())
+        {
+            // A paint lays out the buttons; open is the first, from x 5.
+            TestSupport.Paint(bar);
+            TestSupport.Call(bar, "OnMouseUp", TestSupport.Mouse(MouseButtons.Left, 20, 20));
+        }
     }
 
     [Fact]

@@ -12,6 +12,9 @@ public class ThreadManager
     private StatusHandler statusHandlers;
     public int RetryCount = 3;
     private List<Thread> threads = new List<Thread>();
+    // What each thread in threads runs, at the same index, so a stopped job can run again.
+    private List<ThreadStart> jobs = new List<ThreadStart>();
+    private Thread monitor;
 
     public ThreadManager()
     {
@@ -34,21 +37,35 @@ public class ThreadManager
     {
         // Captures the arguments in a closure; the thread is only queued here and starts in
         // StartPendingThreads.
-        Thread item = new Thread(() => this.RunJob(sourcePath, targetPath, filter, jobId));
-        threads.Add(item);
+        ThreadStart job = () => this.RunJob(sourcePath, targetPath, filter, jobId);
+        Thread item = new Thread(job);
+        lock (threads)
+        {
+            threads.Add(item);
+            jobs.Add(job);
+        }
     }
 
     public void RestartThread(int index)
     {
-        if ((threads[index].ThreadState == ThreadState.Aborted) || (threads[index].ThreadState == ThreadState.Stopped))
+        lock (threads)
         {
-            threads[index].Start();
+            if ((threads[index].ThreadState == ThreadState.Aborted) || (threads[index].ThreadState == ThreadState.Stopped))
+            {
+                // A thread runs only once, so the job runs again on a new one.
+                threads[index] = new Thread(jobs[index]);
+                threads[index].Start();
+            }
         }
     }
 
     public void ClearThreads()
     {
-        threads.Clear();
+        lock (threads)
+        {
+            threads.Clear();
+            jobs.Clear();
+        }
     }
 
     public void StartPendingThreads(int count = 3)
@@ -79,17 +96,23 @@ public class ThreadManager
             }
             num++;
         }
-        // Every call starts a new watcher, so several may run and each can raise the all-stopped
-        // report.
         this.StartMonitor();
     }
 
     public void StartMonitor()
     {
-        Thread thread = new Thread(this.MonitorThreads) {
-            IsBackground = true
-        };
-        thread.Start();
+        lock (threads)
+        {
+            // One watcher at a time, so the all-stopped report is raised once.
+            if ((monitor != null) && monitor.IsAlive)
+            {
+                return;
+            }
+            monitor = new Thread(this.MonitorThreads) {
+                IsBackground = true
+            };
+            monitor.Start();
+        }
     }
 
     public void AbortThreads()
@@ -100,7 +123,14 @@ public class ThreadManager
         {
             for (int i = 0; i < threads.Count; i++)
             {
-                if (threads[i].ThreadState != ThreadState.Stopped)
+                if (threads[i].ThreadState == ThreadState.Unstarted)
+                {
+                    // A queued job that never started is dropped: an aborted thread that was never
+                    // started would neither run nor stop.
+                    threads.RemoveAt(i);
+                    jobs.RemoveAt(i--);
+                }
+                else if (threads[i].ThreadState != ThreadState.Stopped)
                 {
                     threads[i].Abort();
                 }

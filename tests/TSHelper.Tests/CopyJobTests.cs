@@ -71,6 +71,10 @@ public class CopyJobTests : IDisposable
             Assert.True(firstCopied < reports.FindIndex(r => r.Item1 == 2));
             Assert.True(reports.FindLastIndex(r => r.Item2 == StatusCode.const_3) < reports.FindIndex(r => r.Item2 == StatusCode.const_5));
         }
+        // One watcher reports the end once.
+        System.Threading.Thread.Sleep(300);
+        lock (reports)
+            Assert.Single(reports, r => r.Item2 == StatusCode.const_5);
     }
 
     [Fact]
@@ -87,6 +91,25 @@ public class CopyJobTests : IDisposable
             Assert.NotEmpty(reports.First(r => r.Item2 == StatusCode.const_4).Item3);
         Assert.Equal("0,1,3", Statuses(2));
         Assert.True(File.Exists(PathOf("out2/a.txt")));
+
+        // Once the source is there, the failed job runs again.
+        Directory.CreateDirectory(PathOf("missing"));
+        File.WriteAllText(PathOf("missing/d.txt"), "again");
+        manager.RestartThread(0);
+        Assert.True(TestSupport.WaitFor(() => Statuses(1) == "0,4,1,3"), Statuses(1));
+        Assert.Equal("again", File.ReadAllText(PathOf("out1/d.txt")));
+    }
+
+    [Fact]
+    public void StopDropsQueuedJobsAndReportsTheEnd()
+    {
+        ThreadManager manager = Manager();
+        manager.StartJob(PathOf("src"), PathOf("out"), 1, "");
+        manager.AbortThreads();
+        manager.StartPendingThreads(1);
+        WaitForAllStopped();
+        Assert.Equal("", Statuses(1));
+        Assert.False(Directory.Exists(PathOf("out")));
     }
 
     [Fact]

@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 /// </summary>
 public class ShellItemFactory
 {
-	private IShellFactory shellFactory = new ShellFactoryCoClass() as IShellFactory;
+	private IShellFactory shellFactory;
 
 	public ShellItemFactory()
 	{
@@ -17,6 +17,7 @@ public class ShellItemFactory
 		{
 			throw new NotSupportedException("This functionality is only supported on Windows Vista or newer.");
 		}
+		this.shellFactory = new ShellFactoryCoClass() as IShellFactory;
 	}
 
 	public ShellItem CreateItem(ItemScope scope, ItemSortOrder sortOrder)

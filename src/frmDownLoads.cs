@@ -38,18 +38,17 @@ public class frmDownLoads : Form
             if (!string.IsNullOrEmpty(url))
             {
                 System.Net.WebRequest myWebRequest = System.Net.WebRequest.Create(url);
-                System.Net.WebResponse myWebResponse = myWebRequest.GetResponse();	 //发送请求并获取相应回应数据
-                System.IO.Stream myResponseStream = myWebResponse.GetResponseStream();	//得到回应的html字符流
-                System.Text.Encoding encoding = System.Text.Encoding.Default;
-                if (encode == "UTF8")
-                    encoding = System.Text.Encoding.UTF8;
-                else if (encode == "Default")
-                    encoding = System.Text.Encoding.Default;
-                System.IO.StreamReader myStreamReader = new System.IO.StreamReader(myResponseStream, encoding);   //开始读取html
-                html = myStreamReader.ReadToEnd();
-                myStreamReader.Close();
-                myResponseStream.Close();
-                myWebResponse.Close();
+                using (System.Net.WebResponse myWebResponse = myWebRequest.GetResponse())	 //发送请求并获取相应回应数据
+                using (System.IO.Stream myResponseStream = myWebResponse.GetResponseStream())	//得到回应的html字符流
+                {
+                    System.Text.Encoding encoding = System.Text.Encoding.Default;
+                    if (encode == "UTF8")
+                        encoding = System.Text.Encoding.UTF8;
+                    else if (encode == "Default")
+                        encoding = System.Text.Encoding.Default;
+                    using (System.IO.StreamReader myStreamReader = new System.IO.StreamReader(myResponseStream, encoding))   //开始读取html
+                        html = myStreamReader.ReadToEnd();
+                }
             }
         }
         catch { }
@@ -101,6 +100,9 @@ public class frmDownLoads : Form
                 }
             }
         }
+        // The chapters are read, so the catalogue page's hidden browser is done; it is disposed
+        // once this event returns.
+        this.BeginInvoke(new MethodInvoker(webbroser.Dispose));
 
     }
 
@@ -133,6 +135,8 @@ public class frmDownLoads : Form
         {
             File.WriteAllText(dir + "index.html", alldata);
         }
+        // The page is saved, so its hidden browser is done; it is disposed once this event returns.
+        this.BeginInvoke(new MethodInvoker(webbroser.Dispose));
 
     }
 

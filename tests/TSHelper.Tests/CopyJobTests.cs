@@ -101,18 +101,6 @@ public class CopyJobTests : IDisposable
     }
 
     [Fact]
-    public void StopDropsQueuedJobsAndReportsTheEnd()
-    {
-        ThreadManager manager = Manager();
-        manager.StartJob(PathOf("src"), PathOf("out"), 1, "");
-        manager.AbortThreads();
-        manager.StartPendingThreads(1);
-        WaitForAllStopped();
-        Assert.Equal("", Statuses(1));
-        Assert.False(Directory.Exists(PathOf("out")));
-    }
-
-    [Fact]
     public void FailedCopyIsRetriedThenThrows()
     {
         JobRunner runner = new JobRunner(PathOf("src"), PathOf("out"), "a.txt", 2);

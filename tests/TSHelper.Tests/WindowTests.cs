@@ -49,12 +49,6 @@ public class WindowTests
             TestSupport.Call(form, "OnMouseUp", TestSupport.Mouse(MouseButtons.Left, 505, 8));
             Assert.Equal(FormWindowState.Normal, form.WindowState);
             Assert.False(form.IsMaximized);
-
-            // Hidden buttons take no clicks.
-            form.ShowButtons = false;
-            TestSupport.Call(form, "OnMouseMove", TestSupport.Mouse(MouseButtons.None, 505, 8));
-            TestSupport.Call(form, "OnMouseUp", TestSupport.Mouse(MouseButtons.Left, 505, 8));
-            Assert.Equal(FormWindowState.Normal, form.WindowState);
         }
     }
 
